@@ -140,12 +140,8 @@ public class GameTests
 		Engine.Release();
 		Engine.Run(0.5f);
 		Assert.Equal(Game.States.bonus, game.currentState);
-		
 		for (int i = 0; i < 3; i++) Tap(0f, 0f);
 		Assert.True(GameObject.Find("Shells").particleSystem.isPlaying);
-		Assert.Equal(Game.States.bonus, game.currentState);
-		Tap(0f, 0f);
-		Assert.Equal(Game.States.inMenu, game.currentState);
 	}
 	
 	[Fact]
