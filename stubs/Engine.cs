@@ -156,7 +156,7 @@ public static class Engine
 		if (o is CircleCollider2D circle)
 			return Vector2.Distance(p, at) <= r + circle.radius;
 		Vector2 size = ((BoxCollider2D)o).size;
-		Vector3 l = Quaternion.Euler(new Vector3(0f, 0f, -o.transform.rotation.eulerAngles.z)).Turn(p - at);
+		Vector3 l = new Quaternion(-o.transform.rotation.z).Turn(p - at);
 		float dx = Math.Max(Math.Abs(l.x) - size.x / 2f, 0f), dy = Math.Max(Math.Abs(l.y) - size.y / 2f, 0f);
 		return dx * dx + dy * dy <= r * r;
 	}
