@@ -51,7 +51,7 @@ public static class Engine
 	static void Frame () {
 		Time.time = ++frames * STEP;
 		Wake(objects);
-		foreach (MonoBehaviour b in Behaviours())
+		foreach (MonoBehaviour b in Behaviours(objects))
 			if (b.awoken && !b.started && Runs(b)) {
 				b.started = true;
 				Call(b, "Start");
@@ -74,7 +74,7 @@ public static class Engine
 	}
 	
 	internal static void Wake (IEnumerable<GameObject> tree) {
-		foreach (MonoBehaviour b in tree.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
+		foreach (MonoBehaviour b in Behaviours(tree))
 			if (!b.awoken && b.gameObject.Live) {
 				b.awoken = true;
 				Call(b, "Awake");
@@ -112,8 +112,8 @@ public static class Engine
 		return (GameObject)map[original];
 	}
 	
-	static List<MonoBehaviour> Behaviours () {
-		return objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+	static List<MonoBehaviour> Behaviours (IEnumerable<GameObject> of) {
+		return of.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 	}
 	static List<Collider2D> Colliders () {
 		return objects.SelectMany(g => g.components.OfType<Collider2D>()).ToList();
@@ -121,7 +121,7 @@ public static class Engine
 	static bool Runs (Behaviour b) { return b.enabled && b.gameObject.Live; }
 	
 	static void Each (string method) {
-		foreach (MonoBehaviour b in Behaviours())
+		foreach (MonoBehaviour b in Behaviours(objects))
 			if (b.started && Runs(b)) Call(b, method);
 	}
 	static void Call (Component c, string method, params object[] args) {
