@@ -13,12 +13,11 @@ public class GooglePlay : MonoBehaviour
 		Social.localUser.Authenticate(success => {
 			if (success) {
 			   Debug.Log("User successfuly authenticated");
+			   //update high score leaderboard
+			   Social.ReportScore( PlayerPrefs.GetInt("highscore"), "LEADERBOARD_ID_PLACEHOLDER", (bool reported) => {} );
 			} else {
 			   Debug.Log("User couldn't authenticate");
 			}
 		});
-		
-		//update high score leaderboard
-		Social.ReportProgress( "LEADERBOARD_ID_PLACEHOLDER", PlayerPrefs.GetInt("highscore"), (bool success) => {} );
 	}
 }

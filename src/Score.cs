@@ -18,7 +18,7 @@ public class Score : MonoBehaviour
 	public	int		score {
 		get {return this._score;}
 		set {
-			Social.ReportProgress( "LEADERBOARD_ID_PLACEHOLDER", PlayerPrefs.GetInt("highscore"), (bool success) => {} );
+			Social.ReportScore( PlayerPrefs.GetInt("highscore"), "LEADERBOARD_ID_PLACEHOLDER", (bool success) => {} );
 			
 			this._score = value;
 			
@@ -40,14 +40,14 @@ public class Score : MonoBehaviour
 			
 			PlayerPrefs.SetInt(highscoreKey, value);
 			
-			Social.ReportProgress( "LEADERBOARD_ID_PLACEHOLDER", PlayerPrefs.GetInt("highscore", 0), (bool success) => {} );
+			Social.ReportScore( PlayerPrefs.GetInt("highscore", 0), "LEADERBOARD_ID_PLACEHOLDER", (bool success) => {} );
 			menuHighscore.text = "Best: " + value;
 		}
 	}
 	
 	
 	void Start () {
-		Social.ReportProgress( "LEADERBOARD_ID_PLACEHOLDER", PlayerPrefs.GetInt("highscore", 0), (bool success) => {} );
+		Social.ReportScore( PlayerPrefs.GetInt("highscore", 0), "LEADERBOARD_ID_PLACEHOLDER", (bool success) => {} );
 		
 		
 		// The tick interval in seconds equals the scroll speed at start.

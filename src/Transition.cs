@@ -35,7 +35,7 @@ public class Transition : MonoBehaviour
 				Color col = sprRenderer.color;
 				col.a += FADE_SPEED;
 				sprRenderer.color = col;
-			}else if (sprRenderer.color.a == 1f) {
+			}else if (sprRenderer.color.a >= 1f) {
 				fadingIn = false;
 			}
 		}

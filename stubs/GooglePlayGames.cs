@@ -11,7 +11,7 @@ namespace GooglePlayGames
 	{
 		public	static	bool	DebugLogEnabled;
 		
-		private	Dictionary<string, double>	best = new Dictionary<string, double>();
+		private	Dictionary<string, long>	best = new Dictionary<string, long>();
 		
 		public	static void Activate () {
 			Social.Active = new PlayGamesPlatform();
@@ -22,8 +22,8 @@ namespace GooglePlayGames
 		public	void Authenticate (Action<bool> callback) {
 			callback(true);
 		}
-		public	void ReportProgress (string id, double progress, Action<bool> callback) {
-			best[id] = Math.Max(progress, best.GetValueOrDefault(id));
+		public	void ReportScore (long score, string board, Action<bool> callback) {
+			best[board] = Math.Max(score, best.GetValueOrDefault(board));
 			callback(true);
 		}
 		public	void ShowLeaderboardUI (string id) {

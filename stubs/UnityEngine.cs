@@ -251,9 +251,9 @@ namespace UnityEngine
 		public	static	ISocialPlatform	Active;
 		public	static	ILocalUser		localUser => Active.localUser;
 		
-		public	static void ReportProgress (string id, double progress, Action<bool> callback) {
+		public	static void ReportScore (long score, string board, Action<bool> callback) {
 			if (Active == null) callback(false);
-			else Active.ReportProgress(id, progress, callback);
+			else Active.ReportScore(score, board, callback);
 		}
 	}
 	
@@ -323,6 +323,6 @@ namespace UnityEngine.SocialPlatforms
 	
 	public interface ISocialPlatform {
 		ILocalUser	localUser { get; }
-		void ReportProgress (string id, double progress, Action<bool> callback);
+		void ReportScore (long score, string board, Action<bool> callback);
 	}
 }

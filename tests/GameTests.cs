@@ -198,9 +198,12 @@ public class GameTests
 	
 	[Fact]
 	public void TheLeaderboardShowsTheBestReported () {
-		Start("highscore=42");
+		Game game = Start("highscore=42");
 		Tap(2f, 4f);
 		Assert.Contains("leaderboard LEADERBOARD_ID_PLACEHOLDER: 42", log.ToString());
+		game.score.score = 50;
+		Tap(2f, 4f);
+		Assert.Contains("leaderboard LEADERBOARD_ID_PLACEHOLDER: 50", log.ToString());
 	}
 	
 	[Fact]
