@@ -18,7 +18,7 @@ public class Score : MonoBehaviour
 	public	int		score {
 		get {return this._score;}
 		set {
-			Social.ReportScore( PlayerPrefs.GetInt("highscore"), "LEADERBOARD_ID_PLACEHOLDER", (bool success) => {} );
+			Social.ReportScore( PlayerPrefs.GetInt(highscoreKey), "LEADERBOARD_ID_PLACEHOLDER", (bool success) => {} );
 			
 			this._score = value;
 			
@@ -40,14 +40,14 @@ public class Score : MonoBehaviour
 			
 			PlayerPrefs.SetInt(highscoreKey, value);
 			
-			Social.ReportScore( PlayerPrefs.GetInt("highscore", 0), "LEADERBOARD_ID_PLACEHOLDER", (bool success) => {} );
+			Social.ReportScore( PlayerPrefs.GetInt(highscoreKey, 0), "LEADERBOARD_ID_PLACEHOLDER", (bool success) => {} );
 			menuHighscore.text = "Best: " + value;
 		}
 	}
 	
 	
 	void Start () {
-		Social.ReportScore( PlayerPrefs.GetInt("highscore", 0), "LEADERBOARD_ID_PLACEHOLDER", (bool success) => {} );
+		Social.ReportScore( PlayerPrefs.GetInt(highscoreKey, 0), "LEADERBOARD_ID_PLACEHOLDER", (bool success) => {} );
 		
 		
 		// The tick interval in seconds equals the scroll speed at start.
